@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Belderix.InAppStore
+{
+    [System.Serializable]
+    public class ItemData
+    {
+        public string title;
+        public string sku;
+        public float defaultPrice;
+        public int reward;
+        public TypeOfReward typeOfReward; 
+        public Sprite rewardSprite;
+    }
+}
