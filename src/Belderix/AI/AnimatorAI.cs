@@ -74,6 +74,13 @@ namespace Belderix.AI
         /// </summary>
         const float dampTime = 0.4f;
       
+        void Awake()
+        {
+            animator = GetComponent<Animator>();
+            headBone = animator.GetBoneTransform(HumanBodyBones.Head);
+            chestBone = animator.GetBoneTransform(HumanBodyBones.Chest);
+            spineBone = animator.GetBoneTransform(HumanBodyBones.Spine);
+        }
 
         public void OnHit()
         {
@@ -223,8 +230,8 @@ namespace Belderix.AI
         public void LerpArmsLayer()
         {
             currentLayerIndex = armsLayerId;
-            StopCoroutine(LerpLayerValue());
-            StartCoroutine(LerpLayerValue());
+            StopCoroutine("LerpLayerValue");
+            StartCoroutine("LerpLayerValue");
         }
       
         IEnumerator LerpLayerValue()
@@ -232,11 +239,13 @@ namespace Belderix.AI
             for (float i = 0; i <= 1; i += Time.deltaTime / 20)
             {
                 animator.SetLayerWeight(currentLayerIndex, i);
+                yield return null;
             }
 
             for (float i = 1; i >= 0; i -= Time.deltaTime / 2)
             {
                 animator.SetLayerWeight(currentLayerIndex, i);
+                yield return null;
             }
 
             yield return null;

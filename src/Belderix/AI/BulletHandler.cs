@@ -24,6 +24,7 @@ namespace Belderix.AI
         /// </summary>
         private void OnEnable()
         {
+            CancelInvoke("DeActive");
             Invoke("DeActive", life);
         }
 
@@ -42,11 +43,11 @@ namespace Belderix.AI
         {
             if (rb)
             {
-                // Speed grows by a fixed factor each physics step while it is below maxSpeed. The
-                // last step can pass the cap; for example, 190 × 1.1 = 209 against a cap of 200.
+                // Speed grows by a fixed factor each physics step up to maxSpeed; for example,
+                // 190 × 1.1 = 209 is held at a cap of 200.
                 if (speed < maxSpeed)
                 {
-                    speed = speed * speedMult;
+                    speed = Mathf.Min(speed * speedMult, maxSpeed);
                 }
 
 

@@ -502,6 +502,7 @@ namespace Belderix.SkyDiver
         void LerpParachuteScale()
         {
             startScale = 0;
+            tempTime = 0;
             parachuteTransform.gameObject.SetActive(true);
             endScale = parachuteTransform.localScale.x;
             parachuteTransform.localScale = Vector3.zero;
@@ -510,8 +511,8 @@ namespace Belderix.SkyDiver
         }
 
         /// <summary>
-        /// The lerp factor is tempTime * 2, so the grow takes half a second. tempTime is never
-        /// reset, so a second opening jumps straight to full size.
+        /// The lerp factor is tempTime * 2, so the grow takes half a second; each opening starts it
+        /// again from zero.
         /// </summary>
         IEnumerator ScaleParachute()
         {

@@ -138,13 +138,13 @@ namespace Belderix.SkyDiver
         }
 
         /// <summary>
-        /// Shows minutes and seconds only; hours are dropped, so 3700 seconds reads "01 : 40". The
-        /// timer shows only for positive time.
+        /// Shows whole minutes and seconds, hours counted in the minutes, so 3700 seconds reads
+        /// "61 : 40". The timer shows only for positive time.
         /// </summary>
         public void ShowTimerText(float timeSec)
         {
             timeSpan = TimeSpan.FromSeconds(timeSec);
-            timerText.text = timeSpan.Minutes.ToString("00") + " : " + timeSpan.Seconds.ToString("00");
+            timerText.text = ((int)timeSpan.TotalMinutes).ToString("00") + " : " + timeSpan.Seconds.ToString("00");
             
             if(timeSec > 0)
             TimerObject.SetActive(true);
@@ -154,7 +154,7 @@ namespace Belderix.SkyDiver
         public void ShowTimerText(float timeSec,bool isActive)
         {
             timeSpan = TimeSpan.FromSeconds(timeSec);
-            timerText.text = timeSpan.Minutes.ToString("00") + " : " + timeSpan.Seconds.ToString("00");
+            timerText.text = ((int)timeSpan.TotalMinutes).ToString("00") + " : " + timeSpan.Seconds.ToString("00");
 
           
             TimerObject.SetActive(isActive);
@@ -162,7 +162,7 @@ namespace Belderix.SkyDiver
         public void ShowTimerText(float timeSec,string description)
         {
             timeSpan = TimeSpan.FromSeconds(timeSec);
-            timerText.text = timeSpan.Minutes.ToString("00") + " : " + timeSpan.Seconds.ToString("00") +" "+ description;
+            timerText.text = ((int)timeSpan.TotalMinutes).ToString("00") + " : " + timeSpan.Seconds.ToString("00") +" "+ description;
 
             if(timeSec > 0)
             TimerObject.SetActive(true);

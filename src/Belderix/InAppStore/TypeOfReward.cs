@@ -1,0 +1,8 @@
+namespace Belderix.InAppStore
+{
+    public enum TypeOfReward
+    {
+        Cash,
+        Coin
+    }
+}
