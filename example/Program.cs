@@ -117,11 +117,11 @@ namespace Example
         static bool Matches(Transform t, string[] names, int i) =>
             t != null && t.name == names[i] && (i == 0 || Matches(t.parent, names, i - 1));
 
-        // What the player can reach: an object that is there and active.
-        static GameObject Reach(string path)
+        // What the player can reach: an object that is there and, unless told otherwise, active.
+        static GameObject Reach(string path, bool evenInactive = false)
         {
             GameObject target = Find(path);
-            if (!target || !target.activeInHierarchy)
+            if (!target || !(evenInactive || target.activeInHierarchy))
             {
                 Console.WriteLine(path + (target ? " is not active" : " is not there"));
                 return null;
@@ -136,7 +136,7 @@ namespace Example
         static void Tap(string path, string[] values)
         {
             // A button's wired SetActive reaches an inactive object too; all else needs it active.
-            GameObject target = values.FirstOrDefault() == "SetActive" ? Find(path) : Reach(path);
+            GameObject target = Reach(path, values.FirstOrDefault() == "SetActive");
             if (!target)
             {
                 return;
