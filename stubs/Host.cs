@@ -1,6 +1,7 @@
 // Stand-in for the Unity player loop: the objects of the loaded scene, the lifecycle messages as Unity sends
 // them (Awake on first activation, OnEnable/OnDisable on each change, Start once before the first Update,
-// then FixedUpdate, physics, Update, Invoke timers, coroutines and LateUpdate each frame), at a fixed step.
+// then FixedUpdate and physics at a fixed step as often as the frame's time holds, Update, Invoke timers,
+// coroutines and LateUpdate each frame).
 // The example and the tests drive it.
 using System;
 using System.Collections;
@@ -16,6 +17,12 @@ namespace Stubs
     public static class Host
     {
         public const float Step = 0.02f;
+
+        /// <summary>The time each frame takes; physics keeps to Step whatever the frame rate.</summary>
+        public static float FrameStep = Step;
+
+        internal static bool inFixedStep;
+        static float fixedTime;
 
         /// <summary>Where PlayerPrefs are kept between starts; null keeps them in memory only.</summary>
         public static string PrefsFile;
@@ -60,6 +67,8 @@ namespace Stubs
             keysDown.Clear();
             CrossPlatformInputManager.Clear();
             Time.time = 0;
+            fixedTime = 0;
+            FrameStep = Step;
         }
 
         /// <summary>Builds a scene: Awake and OnEnable come once every object and field is in place.</summary>
@@ -83,7 +92,7 @@ namespace Stubs
         public static void Frame()
         {
             frame++;
-            Time.time += Step;
+            Time.time += FrameStep;
             foreach (Behaviour b in behaviours.ToArray())
             {
                 if (b.live && !b.started)
@@ -92,8 +101,12 @@ namespace Stubs
                     Send(b, "Start");
                 }
             }
-            Each("FixedUpdate");
-            Physics.Simulate(Step);
+            for (inFixedStep = true; fixedTime + Step <= Time.time + 0.0001f; fixedTime += Step)
+            {
+                Each("FixedUpdate");
+                Physics.Simulate(Step);
+            }
+            inFixedStep = false;
             Each("Update");
             foreach (Timer t in timers.ToArray())
             {
@@ -122,7 +135,7 @@ namespace Stubs
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / Step); i++)
+            for (int i = 0; i < Math.Round(seconds / FrameStep); i++)
             {
                 Frame();
             }
@@ -230,15 +243,15 @@ namespace Stubs
             }
         }
 
-        internal static object Call(Object target, string methodName)
+        internal static object Call(Object target, string methodName, params object[] arguments)
         {
-            MethodInfo method = Method(target.GetType(), methodName, 0);
+            MethodInfo method = Method(target.GetType(), methodName, arguments.Length);
             if (method == null)
             {
                 Debug.Log($"Trying to Invoke method: {target.GetType().Name}.{methodName} couldn't be called.");
                 return null;
             }
-            return Execute(target, method, new object[0]);
+            return Execute(target, method, arguments);
         }
 
         static object Execute(Object target, MethodInfo method, object[] arguments)

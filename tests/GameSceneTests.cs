@@ -1,6 +1,7 @@
 using Belderix.AI;
 using Belderix.SkyDiver;
 using Example;
+using Stubs;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
@@ -64,6 +65,10 @@ namespace Tests
             Assert.Equal(Diver.cameraFollowTransform[4], Camera.m_Target);
             Assert.True(Find("DescentSlider").activeInHierarchy && Find("JoystickControl").activeInHierarchy);
 
+            // Let go after pulling back, the canopy glides forward again.
+            Run("axis Vertical -1", "wait 2", "axis Vertical 0", "wait 2");
+            Assert.True(Diver.GetComponent<Rigidbody>().velocity.z > 1);
+
             float yaw = Diver.transform.eulerAngles.y;
             Run("axis Horizontal 1", "wait 1");
             Assert.InRange(Diver.transform.eulerAngles.y - yaw, 1, 90);
@@ -93,6 +98,29 @@ namespace Tests
             fighter.transform.position = new Vector3(20, 0, 40);
             Run("wait 0.1");
             Assert.Equal(40, Find("MiniMap").transform.position.z);
+        }
+
+        [Fact]
+        public void LandingWithoutAMiniMapStillHandsOver()
+        {
+            GameController.Instance.miniMap = null;
+            Run("tap Jump", "wait 2", "tap Parachute", "slide DescentSlider 6", "wait 12");
+
+            Assert.True(Find("GroundFighter").activeSelf);
+            Assert.False(Find("SkydiveUI").activeSelf);
+        }
+
+        [Fact]
+        public void FallAndGlideKeepTheirSpeedAtAnyFrameRate()
+        {
+            Run("tap Jump", "wait 1", "tap Parachute", "wait 2");
+            Vector3 at50 = Diver.transform.position;
+
+            Program.Start("game");
+            Host.FrameStep = 0.01f;
+            Run("tap Jump", "wait 1", "tap Parachute", "wait 2");
+            Assert.InRange(Diver.transform.position.y, at50.y - 1, at50.y + 1);
+            Assert.InRange(Diver.transform.position.z, at50.z - 1, at50.z + 1);
         }
 
         [Fact]

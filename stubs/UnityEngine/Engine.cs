@@ -12,7 +12,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime => Host.Step;
+        // Inside FixedUpdate it is the fixed step, as in Unity.
+        public static float deltaTime => Host.inFixedStep ? Host.Step : Host.FrameStep;
+
+        public static float fixedDeltaTime => Host.Step;
 
         public static float time { get; internal set; }
     }

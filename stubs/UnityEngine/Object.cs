@@ -171,6 +171,8 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName) => Host.StartCoroutine(this, (IEnumerator)Host.Call(this, methodName), methodName);
 
+        public void StartCoroutine(string methodName, object value) => Host.StartCoroutine(this, (IEnumerator)Host.Call(this, methodName, value), methodName);
+
         // Stops that very iterator, not another one made by a second call of the same method.
         public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(r => r.owner == this && r.routine == routine);
 

@@ -207,7 +207,7 @@ namespace Belderix.SkyDiver
         public void ChangeCamerPosition(Transform point)
         {
             StopCoroutine("CameraSpeed");
-            StartCoroutine(CameraSpeed(3));
+            StartCoroutine("CameraSpeed", 3f);
             autoCam.transform.position = point.position;
             autoCam.transform.LookAt(airplaneControls.transform);
             autoCam.SetTarget(point);
@@ -235,7 +235,7 @@ namespace Belderix.SkyDiver
                 case States.Jump:
                     rb.isKinematic = false;
                     StopCoroutine("CameraSpeed");
-                    StartCoroutine(CameraSpeed(5));
+                    StartCoroutine("CameraSpeed", 5f);
                     SetTarget(freeFallCameraIndex);
                     JumpAniamtion(true);
                     // Reparenting to the aircraft's parent detaches the diver so the aircraft's
@@ -262,10 +262,12 @@ namespace Belderix.SkyDiver
                     // isFocusOn false, which ends the game as failed.
                     isOnGround = IsRaycastHitGround(groundHitDistance, hitLayer, transform.position, -transform.up);
 
+                    // This loop runs once a frame, so each continuous force here and in the
+                    // parachute glide is scaled by the frame's share of a physics step.
                     if (!isOnGround)
                     {
-                        rb.AddForce(transform.forward * (rb.mass * freeFallForce));
-                        rb.AddForce(-transform.up * (rb.mass * freeFallForce));
+                        rb.AddForce(transform.forward * (rb.mass * freeFallForce * Time.deltaTime / Time.fixedDeltaTime));
+                        rb.AddForce(-transform.up * (rb.mass * freeFallForce * Time.deltaTime / Time.fixedDeltaTime));
                     }
                     else
                     {
@@ -299,20 +301,20 @@ namespace Belderix.SkyDiver
                             // Inside focus range the downward force drops to a fifth. With
                             // verticalSpeed 1.4 and mass 1 that is 0.28 instead of 1.4. A negative
                             // slider value turns this into lift.
-                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed / 5));
+                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed / 5 * Time.deltaTime / Time.fixedDeltaTime));
 
                             // Switches to the focus camera only once, while the parachute camera
                             // is still the target.
                             if(cameraFollowIndex == parachuteCameraIndex)
                             {
                                 StopCoroutine("CameraSpeed");
-                                StartCoroutine(CameraSpeed(5));
+                                StartCoroutine("CameraSpeed", 5f);
                                 SetTarget(focusCameraIndex);
                             }
                         }
                         else
                         {
-                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed));
+                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed * Time.deltaTime / Time.fixedDeltaTime));
                         }
 
                         if (!isSpeedLerp)
@@ -336,7 +338,7 @@ namespace Belderix.SkyDiver
 
                             // horizontalValue comes from Move: 0.25 with no forward input, 0 when
                             // pulling back, up to 1 when pushing forward.
-                            rb.AddForce(transform.forward * (rb.mass * horizontalValue) * 5 * horizontalSpeed);
+                            rb.AddForce(transform.forward * (rb.mass * horizontalValue) * 5 * horizontalSpeed * Time.deltaTime / Time.fixedDeltaTime);
                         }
                         else
                         {
@@ -436,11 +438,11 @@ namespace Belderix.SkyDiver
             xValue = Mathf.Lerp(xValue, x, Time.deltaTime / 3f);
             yValue = Mathf.Lerp(yValue, y, Time.deltaTime / 3f);
 
-            if (yValue > 0)
+            if (y != 0 && yValue > 0)
             {
                 horizontalValue = yValue;
             }
-            else if(yValue < 0)
+            else if(y != 0 && yValue < 0)
             {
                 horizontalValue = 0;
             }
@@ -601,7 +603,7 @@ namespace Belderix.SkyDiver
             LerpParachuteScale();
             CameraLookAt(false, index);
             StopCoroutine("CameraSpeed");
-            StartCoroutine(CameraSpeed(1));
+            StartCoroutine("CameraSpeed", 1f);
             autoCam.m_Target = cameraFollowTransform[index];
             StopCoroutine("SwitchCameraWait");
         }
@@ -645,7 +647,7 @@ namespace Belderix.SkyDiver
         {
             ScreenFader.Switch -= SwitchControls;
 
-            if (GameController.Instance)
+            if (GameController.Instance && GameController.Instance.miniMap)
             {
                 GameController.Instance.miniMap.SetPlayer(MM_ItemType.Player, GameController.Instance.fpsPlayer.gameObject);
             }
