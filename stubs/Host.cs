@@ -21,7 +21,6 @@ namespace Stubs
         /// <summary>The time each frame takes; physics keeps to Step whatever the frame rate.</summary>
         public static float FrameStep = Step;
 
-        internal static bool inFixedStep;
         static float fixedTime;
 
         /// <summary>Where PlayerPrefs are kept between starts; null keeps them in memory only.</summary>
@@ -101,12 +100,12 @@ namespace Stubs
                     Send(b, "Start");
                 }
             }
-            for (inFixedStep = true; fixedTime + Step <= Time.time + 0.0001f; fixedTime += Step)
+            while (fixedTime + Step <= Time.time + 0.0001f)
             {
+                fixedTime += Step;
                 Each("FixedUpdate");
                 Physics.Simulate(Step);
             }
-            inFixedStep = false;
             Each("Update");
             foreach (Timer t in timers.ToArray())
             {

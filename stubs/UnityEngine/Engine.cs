@@ -12,8 +12,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        // Inside FixedUpdate it is the fixed step, as in Unity.
-        public static float deltaTime => Host.inFixedStep ? Host.Step : Host.FrameStep;
+        public static float deltaTime => Host.FrameStep;
 
         public static float fixedDeltaTime => Host.Step;
 
