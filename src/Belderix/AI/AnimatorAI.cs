@@ -211,16 +211,16 @@ namespace Belderix.AI
         }
 
         /// <summary>
-        /// The argument is a layer weight clamped by Unity to 0..1, not an index.
+        /// Unity clamps the weight to 0..1.
         /// </summary>
-        public  void SetArmsLayer( float index)
+        public  void SetArmsLayer( float weight)
         {
-            animator.SetLayerWeight(armsLayerId, index);
+            animator.SetLayerWeight(armsLayerId, weight);
         }
 
-        public  void SetUpperBodyLayer(float index)
+        public  void SetUpperBodyLayer(float weight)
         {
-            animator.SetLayerWeight(upperBodyLayerId, index);
+            animator.SetLayerWeight(upperBodyLayerId, weight);
         }
 
         /// <summary>
