@@ -103,13 +103,13 @@ public class DailyBonusUiController : MonoBehaviour
 
     public void ShowCoins_Effect_And_Sound(int id)
     {
-        GameObject a = Instantiate(CoinsEffect, transform.position, Quaternion.identity);
-        a.transform.parent = RewardImages[id].transform;
-        a.transform.position = RewardImages[id].transform.position;
-        a.transform.eulerAngles = new Vector3(0, -180, 0);
+        GameObject effect = Instantiate(CoinsEffect, transform.position, Quaternion.identity);
+        effect.transform.parent = RewardImages[id].transform;
+        effect.transform.position = RewardImages[id].transform.position;
+        effect.transform.eulerAngles = new Vector3(0, -180, 0);
         audioSource.PlayOneShot(CoinSound);
         print("particle has been shown");
-        Destroy(a, 2);
+        Destroy(effect, 2);
     }
 
     public void ActiveRewardImage()
