@@ -221,6 +221,10 @@ namespace Belderix.SkyDiver
         /// </summary>
         IEnumerator Controller()
         {
+            // This loop runs once a frame, so each continuous force in free fall and in the parachute
+            // glide is scaled by the frame's share of a physics step.
+            float stepShare = Time.deltaTime / Time.fixedDeltaTime;
+
             switch (currentState)
             {
                 // Idle runs once: it starts the flight and moves to Stop, which ends the loop
@@ -262,12 +266,10 @@ namespace Belderix.SkyDiver
                     // isFocusOn false, which ends the game as failed.
                     isOnGround = IsRaycastHitGround(groundHitDistance, hitLayer, transform.position, -transform.up);
 
-                    // This loop runs once a frame, so each continuous force here and in the
-                    // parachute glide is scaled by the frame's share of a physics step.
                     if (!isOnGround)
                     {
-                        rb.AddForce(transform.forward * (rb.mass * freeFallForce * Time.deltaTime / Time.fixedDeltaTime));
-                        rb.AddForce(-transform.up * (rb.mass * freeFallForce * Time.deltaTime / Time.fixedDeltaTime));
+                        rb.AddForce(transform.forward * (rb.mass * freeFallForce * stepShare));
+                        rb.AddForce(-transform.up * (rb.mass * freeFallForce * stepShare));
                     }
                     else
                     {
@@ -301,7 +303,7 @@ namespace Belderix.SkyDiver
                             // Inside focus range the downward force drops to a fifth. With
                             // verticalSpeed 1.4 and mass 1 that is 0.28 instead of 1.4. A negative
                             // slider value turns this into lift.
-                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed / 5 * Time.deltaTime / Time.fixedDeltaTime));
+                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed / 5 * stepShare));
 
                             // Switches to the focus camera only once, while the parachute camera
                             // is still the target.
@@ -314,7 +316,7 @@ namespace Belderix.SkyDiver
                         }
                         else
                         {
-                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed * Time.deltaTime / Time.fixedDeltaTime));
+                            rb.AddForce(-transform.up * (rb.mass * verticalSpeed * stepShare));
                         }
 
                         if (!isSpeedLerp)
@@ -338,7 +340,7 @@ namespace Belderix.SkyDiver
 
                             // horizontalValue comes from Move: 0.25 with no forward input, 0 when
                             // pulling back, up to 1 when pushing forward.
-                            rb.AddForce(transform.forward * (rb.mass * horizontalValue) * 5 * horizontalSpeed * Time.deltaTime / Time.fixedDeltaTime);
+                            rb.AddForce(transform.forward * (rb.mass * horizontalValue) * 5 * horizontalSpeed * stepShare);
                         }
                         else
                         {
